@@ -22,7 +22,7 @@ SceneManager.sceneLoaded = scene =>
     rocket.AddComponent<AudioSource>();
     rocket.AddComponent<RocketEngine>(new
     {
-        EnergyMonster = 100, EnergyUI = energy = rocket.AddComponent<Text>(),
+        EnergyUI = energy = rocket.AddComponent<Text>(),
         rocketsound = new AudioClip(), rocketwin = new AudioClip(), gameover = new AudioClip(),
         ogonotraketi = flame = Particles(), vzruvraketi = Particles(), completelevel = Particles()
     });

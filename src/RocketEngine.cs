@@ -8,7 +8,7 @@ using UnityEngine.SceneManagement;
     {
         [SerializeField] float skorost = 100f;
         [SerializeField] float skorostvzleta = 200f;
-        [SerializeField] int Energy = 100;
+        [SerializeField] float Energy = 100;
         [SerializeField] int EnergyMonster = 10;
 
         enum State
@@ -113,7 +113,7 @@ using UnityEngine.SceneManagement;
             // end, cannot be touched again this frame.
             energyObj.GetComponent<BoxCollider>().enabled = false;
             Energy += energyToAdd;
-            EnergyUI.text = Energy.ToString();
+            EnergyUI.text = Mathf.RoundToInt(Energy).ToString();
             Destroy(energyObj);
            
         }
@@ -142,8 +142,8 @@ using UnityEngine.SceneManagement;
             // Thrust stops once Energy reaches 0 or below.
             if (Input.GetKey(KeyCode.Space) && (Energy > 0))
             {
-                Energy -= Mathf.RoundToInt(EnergyMonster * Time.deltaTime);
-                EnergyUI.text = Energy.ToString();
+                Energy -= EnergyMonster * Time.deltaTime;
+                EnergyUI.text = Mathf.RoundToInt(Energy).ToString();
                 rigidBody.AddRelativeForce(Vector3.up * skorostvzleta * Time.deltaTime);
                 // The clip is not restarted every frame while the key is held.
                 if (!audioSource.isPlaying)

@@ -22,7 +22,7 @@ public class GameTests
             audio = rocket.AddComponent<AudioSource>();
             rocket.AddComponent<RocketEngine>(new
             {
-                EnergyMonster = 100, EnergyUI = energy = rocket.AddComponent<Text>(),
+                EnergyUI = energy = rocket.AddComponent<Text>(),
                 rocketsound = thrust, rocketwin = won, gameover = lost,
                 ogonotraketi = flame = Particles(), vzruvraketi = explosion = Particles(), completelevel = win = Particles()
             });
@@ -67,11 +67,11 @@ public class GameTests
     {
         var body = rocket.GetComponent<Rigidbody>();
         Frames(10, KeyCode.Space);
-        Assert.Equal("80", energy.text);
+        Assert.Equal("98", energy.text);
         Assert.True(body.force.y > 0 && flame.isPlaying && audio.playing == thrust);
         Frames(1);
         Assert.False(audio.isPlaying || flame.isPlaying);
-        Frames(41, KeyCode.Space);
+        Frames(500, KeyCode.Space);
         Assert.Equal("0", energy.text);
         Assert.False(flame.isPlaying);
     }
