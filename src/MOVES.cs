@@ -6,13 +6,13 @@ public class MOVES : MonoBehaviour
         [SerializeField] private Vector3 Fuck;
         [SerializeField] private float Speed;
         [SerializeField, Range(0f,1f)] float Progress;
-        Vector3 StartFuckuself;
+        Vector3 StartPosition;
         // Start is called before the first frame update
         void Start()
         {
             // Captured once so the offset is always applied from the original spot and never
             // accumulates.
-            StartFuckuself = transform.position;
+            StartPosition = transform.position;
         }
 
         // Update is called once per frame
@@ -25,6 +25,6 @@ public class MOVES : MonoBehaviour
 
             Vector3 offset = Fuck * Progress;
 
-            transform.position = StartFuckuself + offset;
+            transform.position = StartPosition + offset;
         }
     }
